@@ -120,7 +120,7 @@ public class CamManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This only filters taps; after the checks it does nothing.
+	/// The mobile double tap: goes to the next mode, Facade → Orbital → Pieton → Facade.
 	/// </summary>
 	public void SwicthCameraMode()
 	{
@@ -132,9 +132,14 @@ public class CamManager : MonoBehaviour
 		if(bisFading)
 			return;
 
-
-
-
+		// The facade views are stored as Facade, so all three go on to Orbital.
+		if(cameraMode == CameraMode.Facade)
+			cameraMode = CameraMode.Orbital;
+		else if(cameraMode == CameraMode.Orbital)
+			cameraMode = CameraMode.Pieton;
+		else
+			cameraMode = CameraMode.Facade;
+		StartCoroutine(SwicthCameraModeCor());
 	}
 	
 	public void SetFacadeCam()
