@@ -29,7 +29,8 @@ namespace UnityEngine
 						if (f.GetValue(o) is Object v && map.TryGetValue(v, out Object mapped))
 							f.SetValue(o, mapped);
 			copy.transform.parentTransform = null;
-			copy.AwakeAll();
+			if (copy.activeInHierarchy)
+				copy.AwakeAll();
 			return map[original];
 		}
 
