@@ -53,8 +53,13 @@ namespace UnityEngine
 		{
 			resources[path] = asset;
 			if (asset is GameObject g)
-				foreach (Transform t in g.GetComponentsInChildren<Transform>())
-					GameObject.all.Remove(t.gameObject);
+				Unlist(g.transform);
+		}
+
+		static void Unlist(Transform t)
+		{
+			GameObject.all.Remove(t.gameObject);
+			t.children.ForEach(Unlist);
 		}
 
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad and builds the named scene.</summary>
@@ -78,6 +83,13 @@ namespace UnityEngine
 
 		static bool IsLive(Behaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 
+		static void Broadcast(string message)
+		{
+			foreach (Behaviour b in Live())
+				if (IsLive(b))
+					Call(b, message);
+		}
+
 		/// <summary>One frame: Start, Update, coroutines, LateUpdate, OnPreCull, Destroy, then time moves on.</summary>
 		public static void Frame()
 		{
@@ -93,15 +105,11 @@ namespace UnityEngine
 						((MonoBehaviour)b).StartCoroutine(routine);
 				}
 			}
-			foreach (Behaviour b in Live())
-				if (IsLive(b))
-					Call(b, "Update");
+			Broadcast("Update");
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && c.resumeFrame < frameCount && Time.time >= c.resumeTime - 1e-4f)
 					Step(c);
-			foreach (Behaviour b in Live())
-				if (IsLive(b))
-					Call(b, "LateUpdate");
+			Broadcast("LateUpdate");
 			foreach (Camera cam in Live().OfType<Camera>())
 				foreach (Behaviour b in cam.GetComponents<Behaviour>())
 					if (IsLive(b))
