@@ -81,6 +81,8 @@ static class Program
 		MouseOrbitCS orbit = Add<MouseOrbitCS>(orbital, m => { m.target = target.transform; m.Dummy = Go("Dummy").transform; m.distance = 60; m.LoaderParent = Go("LoaderParent"); m.Loader = loader; m.FP = pieton; });
 		Add<BlockRotation>(pieton);
 		Add<UICamera>(Cam("UICamera", 0, 50, 0, 90, 0, "Untagged")).camera.orthographic = true;
+		Add<BoxCollider>(Go("Blocker", null, 4, 0.5f, 0, "UIBLOCKER"), b => b.size = V(2, 1, 2));
+		Add<Check1>(Go("TouchFrame"));
 		ThreeDLevelManager levels = Add<ThreeDLevelManager>(Go("ThreeDLevelManager"));
 		GameObject lm = LevelUI(levels, "Plan de masse", "R0", "R1", "R2");
 		Go("PlanDeMasse", null, 0, 0, 10, "Plan de masse");
@@ -142,10 +144,12 @@ static class Program
 		Add<ApplyTemplateSettings>(menu, a => a.colorType = ApplyTemplateSettings.ColorType.Secondary);
 		Add<ApplyTemplateSettings>(Add<UIPopupList>(Go("MapTypeList", null, 450, 350)).gameObject, a => a.colorType = ApplyTemplateSettings.ColorType.Background);
 		Add<ApplyTemplateSettings>(pass);
+		Add<ApplyTemplateSettings>(Add<MeshRenderer>(Go("Building", null, 0, 5, 15)).gameObject);
 		Add<InitMenuButtonsTweener>(Add<TweenPosition>(Go("MenuSphere", null, -400, -300, 0, "Sphere")).gameObject);
 		Add<InitMenuButtonsTweener>(Add<TweenPosition>(Go("MenuItem", null, -400, -200)).gameObject);
 		GameObject car = Go("Car", null, 20, 10, -20);
 		Add<InitYAtGroundLevel>(car, i => i.YOffset = 0.5f);
+		Add<InitYAtGroundLevel>(Go("Crane", null, 250, 30));
 		Add<Wheels>(Go("Wheel", car), w => { w._Angle = 20; w._Period = 1; });
 		Add<FloatingObject>(Go("Balloon", null, -20, 15), f => { f.xSpeed = 1; f.ySpeed = 2; f.xForce = 0.5f; f.yForce = 1; });
 		Add<AutoRotate>(Go("Sign", Go("SignPost", null, 0, 5, 30)), a => a.scrollSpeed = 30);
@@ -170,6 +174,11 @@ static class Program
 		Add<CamOrbitale>(Go("RigCam", Go("OrbitRig", null, 0, 0, 50)), o => o.zoom = 20);
 		Add<FakeOrbitController>(Go("FakeOrbit"), f => { f.image_prefix = "Orbit_"; f.screen = screen; f.blurScreen = blur; f.cam = cam.GetComponent<Camera>(); f.NGUIcamParent = ngui.transform; f.dummyTransform = Go("OrbitDummy").transform; f.dummyScreenTransform = Go("ScreenDummy", canvas).transform; f.tagTransform = Go("OrbitTag").transform; });
 		Add<RectTransform>(Flat("B01", screen, 200, 50, "Untagged", LevelUI(null)));
+		// What zooming in hides, and a collider in NGUICam's view that catches the pointer.
+		Add<TweenAlpha>(Add<UISprite>(Go("Legend", null, -400, 300)).gameObject, t => { t.enabled = false; t.duration = 0.3f; t.to = 0; });
+		Add<TweenScale>(Go("Badge", null, 400, 300), t => { t.enabled = false; t.duration = 0.3f; t.to = V(0, 0, 0); });
+		Add<MeshRenderer>(Add<ParticleSystem>(Go("Sparkles")).gameObject);
+		Add<BoxCollider>(Go("OrbitMenu", null, 3, 0, 0), b => b.size = V(2, 2, 2));
 	}
 
 	static void Main()
@@ -192,7 +201,7 @@ static class Program
 		Host.AddScene("Orbit", Orbit);
 		Input.mousePosition = V(Screen.width / 2, Screen.height / 2);
 		Host.LoadScene("Intro");
-		Console.WriteLine("Scene Intro. Commands: run send click type drag scroll touch platform load show quit");
+		Console.WriteLine("Scene Intro. Commands: run send click type drag scroll touch pinch pointer set platform load show quit");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
@@ -224,20 +233,24 @@ static class Program
 			Application.platform = Enum.Parse<RuntimePlatform>(w[1]);
 			return;
 		}
-		if (w[0] == "load")
+		if (w[0] == "load" || w[0] == "pointer")
 		{
-			Host.LoadScene(w[1]);
+			if (w[0] == "load")
+				Host.LoadScene(w[1]);
+			else
+				Input.mousePosition = V(float.Parse(w[1]), float.Parse(w[2]));
 			Host.Frame();
 			return;
 		}
-		if (!"send click type drag scroll touch show".Split(' ').Contains(w[0]))
+		if (!"send click type drag scroll touch pinch set show".Split(' ').Contains(w[0]))
 		{
 			Console.WriteLine("unknown command " + w[0]);
 			return;
 		}
 		GameObject g = GameObject.Find(w[1]);
 		bool known = named.TryGetValue(w[1], out GameObject n) && n;
-		if (!g && known && w[0] == "show")
+		// As the Inspector does, `set` reaches inactive objects too.
+		if (!g && known && (w[0] == "show" || w[0] == "set"))
 			g = n;
 		if (!g)
 		{
@@ -247,7 +260,16 @@ static class Program
 		switch (w[0])
 		{
 		case "send":
-			g.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+			Send(g, w[2], w.Skip(3).ToArray());
+			break;
+		case "set":
+			Component component = g.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == w[2]);
+			if (!component)
+			{
+				Console.WriteLine("no component " + w[2] + " on " + w[1]);
+				return;
+			}
+			SetPath(component, w[3].Split('.'), string.Join(" ", w.Skip(4)));
 			break;
 		case "click":
 			g.GetComponent<Button>().onClick.Invoke();
@@ -266,18 +288,66 @@ static class Program
 		case "touch":
 			Input.touches = new[] { new Touch { position = Input.mousePosition, deltaPosition = new Vector2(float.Parse(w[3]), float.Parse(w[4])), deltaTime = Time.deltaTime, tapCount = w.Length > 5 ? int.Parse(w[5]) : 1, phase = TouchPhase.Moved } };
 			break;
+		case "pinch":
+			// Two fingers either side of the pointer, 200 pixels apart before the frame and 200 + d after.
+			float d = float.Parse(w[3]);
+			Input.touches = new[] { -1, 1 }.Select(side => new Touch { position = Input.mousePosition + V(side * (200 + d) / 2, 0), deltaPosition = new Vector2(side * d / 2, 0), deltaTime = Time.deltaTime, tapCount = 1, phase = TouchPhase.Moved }).ToArray();
+			break;
 		default:
 			Show(g);
 			return;
 		}
 		// A gesture sends its method with the input held for the frame, then releases the input.
-		if (w[0] == "drag" || w[0] == "scroll" || w[0] == "touch")
+		if (w[0] == "drag" || w[0] == "scroll" || w[0] == "touch" || w[0] == "pinch")
 			g.SendMessage(w[2]);
 		Host.Frame();
 		Input.touches = new Touch[0];
 		Input.mouseButtons = new bool[3];
 		Input.axes.Clear();
 		Input.mouseScrollDelta = Vector2.zero;
+	}
+
+	// SendMessage with any number of arguments: the words go to the parameters in order, the last
+	// parameter takes the rest of them, and parameters left out take their defaults.
+	static void Send(GameObject g, string method, string[] words)
+	{
+		foreach (Component c in g.GetComponents<Component>())
+		{
+			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (m == null)
+				continue;
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Select((p, i) => i < words.Length ? To(i == ps.Length - 1 ? string.Join(" ", words.Skip(i)) : words[i], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+			try
+			{
+				m.Invoke(c, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				Console.Error.WriteLine(e.InnerException);
+			}
+		}
+	}
+
+	static object To(string s, Type t) => t == typeof(string) ? s : t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+
+	// A public field or property, as the Inspector sets it; a dotted path reaches a field of a field,
+	// and a struct on the way is written back.
+	static object SetPath(object target, string[] path, string value)
+	{
+		MemberInfo m = target.GetType().GetMember(path[0]).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo) ?? throw new ArgumentException("no field " + path[0]);
+		FieldInfo f = m as FieldInfo;
+		PropertyInfo p = m as PropertyInfo;
+		Type type = f?.FieldType ?? p.PropertyType;
+		object v = path.Length == 1 ? To(value, type) : SetPath(f != null ? f.GetValue(target) : p.GetValue(target), path[1..], value);
+		if (path.Length == 1 || type.IsValueType)
+		{
+			if (f != null)
+				f.SetValue(target, v);
+			else
+				p.SetValue(target, v);
+		}
+		return target;
 	}
 
 	static readonly Type[] engineBases = { typeof(UnityEngine.Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
@@ -304,7 +374,9 @@ static class Program
 		null => "null",
 		string s => "\"" + s + "\"",
 		float f => f.ToString("0.###"),
+		Vector2 vector => $"({Text(vector.x)}, {Text(vector.y)})",
 		Material m => $"Material({m.color}, {Text(m.mainTexture)})",
+		ColorBlock b => $"ColorBlock(normal {b.normalColor}, highlighted {b.highlightedColor}, pressed {b.pressedColor}, disabled {b.disabledColor})",
 		UnityEngine.Object o => o ? o.name : "null",
 		IEnumerable e => "[" + string.Join(" ", e.Cast<object>().Select(Text)) + "]",
 		_ => v.ToString(),
