@@ -155,9 +155,7 @@ namespace UnityEngine
 				MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (m == null)
 					continue;
-				object[] args = m.GetParameters().Select((p, i) => i == 0 && value != null
-					? (value is string s && p.ParameterType != typeof(string) ? Convert.ChangeType(s, p.ParameterType, System.Globalization.CultureInfo.InvariantCulture) : value)
-					: p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+				object[] args = m.GetParameters().Select((p, i) => i == 0 && value != null ? value : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
 				Host.Invoke(c, m, args);
 			}
 		}
