@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -32,7 +33,7 @@ public class GenerateXML : MonoBehaviour
 				"<longitude>"+longitude+"</longitude>\n" +
 				"<latitude>"+latitude+"</latitude>\n" +
 				"<altitude>"+altitude+"</altitude>\n" +
-				"<heading>"+(0.45f*i) + "</heading>\n" +
+				"<heading>"+(0.45f*i).ToString(CultureInfo.InvariantCulture) + "</heading>\n" +
 				"<tilt>"+tilt+"</tilt>\n" +
 				"<range>"+range+"</range>\n" +
 				"<gx:altitudeMode>relativeToSeaFloor</gx:altitudeMode>\n" +

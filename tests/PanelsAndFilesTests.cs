@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -321,7 +322,9 @@ public class PanelsAndFilesTests : SceneTest, IDisposable
 		string path = Path.Combine(Temp(), "test.xml");
 		File.WriteAllText(path, "stale");
 		Add<GenerateXML>("Generator");
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		Host.Frame();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string xml = File.ReadAllText(path);
 		Assert.StartsWith("<Placemark>\n<name>0</name>", xml);
 		Assert.Equal(800, xml.Split("<Placemark>").Length - 1);
