@@ -32,6 +32,7 @@ public class MouseOrbitCS : MonoBehaviour {
 	public bool IsUIBlocker = false;
 	private Vector2 oldTouchPos = Vector2.zero;
 	private Vector2 deltaTouchPos = Vector2.zero;
+	private bool isTouching = false;
 
 	public float timeBeforeStartLongClick = 1;
 	public float timeBeforeConfirmLongClick = 1;
@@ -55,16 +56,19 @@ public class MouseOrbitCS : MonoBehaviour {
 
 	void Update () {
 		// While Check1 reports touches, deltaTouchPos is the frame change of its position divided
-		// by 12000. Otherwise it is zero, and Check1 is searched for again every frame.
+		// by 12000, zero on a touch's first frame. Otherwise it is zero, and Check1 is searched for
+		// again every frame.
 		if(touchInfo && touchInfo.m_Initialised && touchInfo.touchCount > 0)
 		{
-			deltaTouchPos = oldTouchPos - new Vector2( touchInfo.TouchData.m_x / 12000, touchInfo.TouchData.m_y / 12000 );
+			deltaTouchPos = isTouching ? oldTouchPos - new Vector2( touchInfo.TouchData.m_x / 12000, touchInfo.TouchData.m_y / 12000 ) : Vector2.zero;
 			oldTouchPos = new Vector2( touchInfo.TouchData.m_x / 12000, touchInfo.TouchData.m_y / 12000 );
+			isTouching = true;
 			print( deltaTouchPos );
 		}
 		else
 		{
 			deltaTouchPos = Vector2.zero;
+			isTouching = false;
 			 touchInfo = (Check1) FindObjectOfType(typeof(Check1));
 		}
 	}

@@ -228,6 +228,10 @@ public class CameraTests : SceneTest
 		Host.Frame();
 		Input.mouseButtons[0] = true;
 		o.MyDrag();
+		Assert.Equal(0, o.x, 3);
+		c.TouchData.m_x = 24000;
+		Host.Frame();
+		o.MyDrag();
 		Assert.Equal(5, o.x, 3);
 	}
 
