@@ -272,7 +272,7 @@ public class MouseOrbitCS : MonoBehaviour {
 		longClickState = LongClickState.Ready; 
 
 		StopCoroutine("LongClickCor");
-		StartCoroutine(LongClickCor());
+		StartCoroutine("LongClickCor");
 
 	}
 

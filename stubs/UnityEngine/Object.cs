@@ -191,10 +191,17 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>Stops this behaviour's coroutines whose iterator method has that name.</summary>
+		public Coroutine StartCoroutine(string methodName)
+		{
+			Coroutine c = new Coroutine { owner = this, name = methodName, routine = (IEnumerator)Host.Call(this, methodName) };
+			Host.Step(c);
+			return c;
+		}
+
+		/// <summary>Stops this behaviour's coroutines started under that name; as in Unity, one started from an IEnumerator runs on.</summary>
 		public void StopCoroutine(string methodName)
 		{
-			foreach (Coroutine c in Host.coroutines.Where(c => c.owner == this && c.routine.GetType().Name.StartsWith("<" + methodName + ">")))
+			foreach (Coroutine c in Host.coroutines.Where(c => c.owner == this && c.name == methodName))
 				c.done = true;
 		}
 
@@ -204,6 +211,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
+		internal string name;
 		internal IEnumerator routine;
 		internal float resumeTime;
 		internal int resumeFrame;
