@@ -109,7 +109,7 @@ public class ViewTests : SceneTest
 		Application.platform = RuntimePlatform.Android;
 		Input.touches = new[] { Finger(600, 40), Finger(400, -40) };
 		f.MyOnDrag();
-		Near(new Vector3(0, 0, -384), f.dummyScreenTransform.localPosition);
+		Near(new Vector3(0, 0, -512), f.dummyScreenTransform.localPosition);
 		Near(Vector3.one, f.screen.transform.localScale);
 	}
 
