@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shrinks the viewport by viewportOffset but keeps the image centred as it would be full screen,
-/// for example to leave room for a panel.
+/// Shrinks the viewport by viewportOffset and moves the image by the same amount the other way, so
+/// an overlay follows a panned picture (FakeOrbitController sets it to minus the pan).
 /// </summary>
 public class CamScript : MonoBehaviour {
 
