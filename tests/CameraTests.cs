@@ -9,8 +9,6 @@ public class CameraTests : SceneTest
 	GameObject[] cams;
 	MouseOrbitCS orbit;
 
-	static void Near(Vector3 a, Vector3 b) => Assert.True((a - b).magnitude < 1e-3f, a + " vs " + b);
-
 	int Shown() => Array.IndexOf(cams, Assert.Single(cams, c => c.activeSelf));
 
 	static TweenPosition Panel(string name)

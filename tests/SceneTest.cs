@@ -9,6 +9,8 @@ public abstract class SceneTest
 {
 	protected SceneTest() => Host.Reset();
 
+	protected static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, expected + " vs " + actual);
+
 	protected static T Add<T>(string name, GameObject parent = null) where T : Component, new()
 	{
 		GameObject g = new GameObject(name);

@@ -5,8 +5,6 @@ using Xunit;
 
 public class ViewTests : SceneTest
 {
-	static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 0.01f, $"{e} != {a}");
-
 	static float Yaw(Transform t) => t.eulerAngles.y;
 
 	// The image fills the screen; with no camera, screen and world points coincide.
