@@ -394,9 +394,9 @@ public class FakeOrbitController : MonoBehaviour
 			{
 				// The current touch spread is compared with an estimate of the previous spread
 				// built from each touch's delta; the difference drives the zoom.
-				Vector2 previousDelta = Input.GetTouch(0).position - Input.GetTouch(1).position;
-				Vector2 currentDelta = Input.GetTouch(0).position - TouchExtend.FixedTouchDelta(Input.GetTouch(0))/2 - (Input.GetTouch(1).position - TouchExtend.FixedTouchDelta(Input.GetTouch(1))/2);
-				touchDelta = previousDelta.magnitude - currentDelta.magnitude;
+				Vector2 currentDelta = Input.GetTouch(0).position - Input.GetTouch(1).position;
+				Vector2 previousDelta = Input.GetTouch(0).position - TouchExtend.FixedTouchDelta(Input.GetTouch(0))/2 - (Input.GetTouch(1).position - TouchExtend.FixedTouchDelta(Input.GetTouch(1))/2);
+				touchDelta = currentDelta.magnitude - previousDelta.magnitude;
 				touchCenter = (Input.GetTouch(0).position + Input.GetTouch(1).position)/2;
 				MyOnZoom();
 			}

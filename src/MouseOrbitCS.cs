@@ -166,9 +166,9 @@ public class MouseOrbitCS : MonoBehaviour {
 			if(Input.touchCount == 2 ) {
 				// touchDelta is the current finger spacing minus the previous spacing, so it is
 				// positive when the fingers spread apart.
-				Vector2 prevPoint0 = Input.GetTouch(0).position - Input.GetTouch(1).position;
-				Vector2 prevPoint1 = Input.GetTouch(0).position - TouchExtend.FixedTouchDelta( Input.GetTouch(0) ) - ( Input.GetTouch(1).position - TouchExtend.FixedTouchDelta( Input.GetTouch(1) ) ) ;
-				touchDelta = prevPoint0.magnitude - prevPoint1.magnitude;
+				Vector2 currentDelta = Input.GetTouch(0).position - Input.GetTouch(1).position;
+				Vector2 previousDelta = Input.GetTouch(0).position - TouchExtend.FixedTouchDelta( Input.GetTouch(0) ) - ( Input.GetTouch(1).position - TouchExtend.FixedTouchDelta( Input.GetTouch(1) ) ) ;
+				touchDelta = currentDelta.magnitude - previousDelta.magnitude;
 				MyZoom();
 				MyScroll();
 			}
