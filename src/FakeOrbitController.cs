@@ -119,13 +119,6 @@ public class FakeOrbitController : MonoBehaviour
 		Vector3 pointRight = new Vector3(0,0,0);
 		RectTransformUtility.ScreenPointToWorldPointInRectangle(screen.GetComponent<RectTransform>(), new Vector2(Screen.width,0), cam, out pointRight);
 
-		Vector3 pointLeftU = new Vector3(0,0,0);
-		RectTransformUtility.ScreenPointToWorldPointInRectangle(screen.GetComponent<RectTransform>(), new Vector2(0,0), cam, out pointLeftU);
-		Vector3 pointUpU = new Vector3(0,0,0);
-		RectTransformUtility.ScreenPointToWorldPointInRectangle(screen.GetComponent<RectTransform>(), new Vector2(0,Screen.height), cam, out pointUpU);
-		
-		RectTransformUtility.ScreenPointToWorldPointInRectangle(screen.GetComponent<RectTransform>(), new Vector2(Screen.width,0), cam, out pointRight);
-		
 		//On applique le delta pour l'effet de zoom
 		delta = delta/300 * Mathf.Abs(pointLeft.x-pointRight.x);
 		zoomRatio = Mathf.Clamp(zoomRatio + delta, 1f, maxzoom);
