@@ -56,7 +56,7 @@ public class FakeOrbitController : MonoBehaviour
 	{
 		// Scales the zoom limit with screen aspect; with maxzoom 2 on a 1920x1080 portrait screen
 		// it becomes 0.5 + 2*1.78 = 4.06.
-		maxzoom = (maxzoom/4) + maxzoom * ((float)Screen.height/(float)Screen.width);
+		maxzoom = (maxzoom/4) + maxzoom * ((float)Screen.height/Screen.width);
 		corners = new Vector3[4];
 		images = new List<Texture>();
 		// Loads prefix+"0"+index while j is below nbNameTCorrect, then prefix+index, and stops at
@@ -146,7 +146,7 @@ public class FakeOrbitController : MonoBehaviour
 		}
 
 		if (scaleZoom)
-			screen.transform.localScale = new Vector3(1,1,1) * zoomRatio;
+			screen.transform.localScale = Vector3.one * zoomRatio;
 		else
 		{
 
@@ -463,7 +463,7 @@ public class FakeOrbitController : MonoBehaviour
 			int id = Mathf.Clamp((int)Mathf.Floor(tagTransform.eulerAngles.y /360f * images.Count), 0, images.Count-1);
 
 			if (simulateFakeRotation)
-				NGUIcamParent.eulerAngles = new Vector3(NGUIcamParent.eulerAngles.x, (float)id/(float)images.Count * 360, NGUIcamParent.eulerAngles.z);
+				NGUIcamParent.eulerAngles = new Vector3(NGUIcamParent.eulerAngles.x, (float)id/images.Count * 360, NGUIcamParent.eulerAngles.z);
 
 			if (invertRotation)
 				id = Mathf.Abs(id - images.Count+1);
