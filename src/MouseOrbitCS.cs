@@ -186,15 +186,15 @@ public class MouseOrbitCS : MonoBehaviour {
 	public void MyZoom () {
 
 		if(!gameObject.activeInHierarchy)return;
-		float weel = (Input.mouseScrollDelta.y * 0.75f);
+		float wheel = Input.mouseScrollDelta.y * 0.75f;
 		// A pinch zooms by touchDelta / 12. On Android a result under 2.5 is dropped, so
 		// touchDelta 24 (giving 2) does not zoom.
 		if(Input.touchCount == 2 ) {
-			weel = touchDelta/12;
-			print(weel);
-			if(Mathf.Abs(weel) < 2.5f && Application.platform == RuntimePlatform.Android) return;
+			wheel = touchDelta/12;
+			print(wheel);
+			if(Mathf.Abs(wheel) < 2.5f && Application.platform == RuntimePlatform.Android) return;
 		}
-		distance -= weel;
+		distance -= wheel;
 		
 		// Start does not clamp, so the initial distance may lie outside these limits until the
 		// first zoom.
