@@ -27,7 +27,7 @@ public class BubbleManager : MonoBehaviour {
 		foreach(GameObject o in allUnits)
 		{
 			// The marker for the previous level stays on, except when entering the gallery.
-			o.SetActive((o.name == textureName || (o.name == previousLevel && textureName != "BubbleGallery") ? true : false));
+			o.SetActive(o.name == textureName || (o.name == previousLevel && textureName != "BubbleGallery"));
 		}
 
 	

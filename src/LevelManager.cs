@@ -54,8 +54,7 @@ public class LevelManager : MonoBehaviour {
 		// inactive ones. ActiveLevel later switches levels using only this list.
 		foreach(string curLevel in levelList)
 		{
-			GameObject[] appArray1 = GameObject.FindGameObjectsWithTag( curLevel );
-			foreach( GameObject curAppart in appArray1 )
+			foreach( GameObject curAppart in GameObject.FindGameObjectsWithTag( curLevel ) )
 			{
 				disabledGo.Add( curAppart );
 				curAppart.SetActive(false);
