@@ -1,10 +1,7 @@
 using UnityEngine; 
 using System.Collections;
-using System.Collections.Generic;
 
 public class MapManagerAccess : MonoBehaviour {
-		 
-	static Dictionary <string, int> fn;
 	 
 	public void ChangeMapMode (string value) {
 
