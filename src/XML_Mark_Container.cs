@@ -85,10 +85,10 @@ public class XML_Mark_Container
 	/// <summary>
 	/// The argument is the XML text itself, not a file path.
 	/// </summary>
-	public static XML_Mark_Container LoadFromText(string reader)
+	public static XML_Mark_Container LoadFromText(string text)
 	{
 		var serializer = new XmlSerializer(typeof(XML_Mark_Container));
-		using (var xmlReader = XmlReader.Create(new StringReader(reader), SafeReaderSettings()))
+		using (var xmlReader = XmlReader.Create(new StringReader(text), SafeReaderSettings()))
 		{
 			return serializer.Deserialize(xmlReader) as XML_Mark_Container;
 		}
