@@ -99,9 +99,8 @@ public class ApplyTemplateSettings : MonoBehaviour {
 
 			// ColorBlock is a struct, so the copy is edited and then written back through
 			// b.colors; editing b.colors in place would change nothing.
-			UnityEngine.UI.ColorBlock myCB = new UnityEngine.UI.ColorBlock();
 			UnityEngine.UI.Selectable b = GetComponent<UnityEngine.UI.Selectable>();
-			myCB=b.colors;
+			UnityEngine.UI.ColorBlock myCB = b.colors;
 
 			switch(colorType)
 			{
@@ -136,7 +135,7 @@ public class ApplyTemplateSettings : MonoBehaviour {
 			}
 		}
 		
-		//Managing UIMeshRenderer type objects
+		//Managing MeshRenderer type objects
 		if(this.GetComponent<MeshRenderer>() != null)
 		{
 			switch(colorType)
