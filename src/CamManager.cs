@@ -252,7 +252,8 @@ public class CamManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite the name, this closes every open info panel when the camera switches.
+	/// Opens every closed info panel when the camera switches; an InfoManager's bIsOpen is true while
+	/// it is closed.
 	/// </summary>
 	void OpenAllTween()
 	{
