@@ -39,7 +39,7 @@ public class FakeOrbitController : MonoBehaviour
 	private bool bcontinue = false;
 
 	private float image_width;
-	private float image_heigth;
+	private float image_height;
 	private Vector2 touchCenter;
 	private float ratio;
 	private float touchDelta;
@@ -84,12 +84,12 @@ public class FakeOrbitController : MonoBehaviour
 			// Texture size is multiplied by 10000, so the width check below nearly always takes
 			// the screen width and keeps the image's aspect ratio.
 			image_width = images[0].width * 10000;
-			image_heigth = images[0].height * 10000;
-			ratio = image_width/image_heigth;
+			image_height = images[0].height * 10000;
+			ratio = image_width/image_height;
 			if (Screen.width < image_width)
 			{
 				image_width = Screen.width;
-				image_heigth = image_width/ratio;
+				image_height = image_width/ratio;
 			}
 
 			// Points the NGUI camera at its parent's pivot so the rotation applied to the parent
